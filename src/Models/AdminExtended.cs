@@ -1,0 +1,23 @@
+using System;
+using System.Web;
+
+
+namespace MvcApplication4.Models
+{
+    public class AdminExtended : IAdminExtended
+    {
+        public bool LoginChecker(string username, string password)
+        {
+            using (Database1Entities ob = new Database1Entities())
+            {
+                Admin am = ob.Admins.Find(1);
+                if (am.UserName.Equals(username) && am.Password.Equals(password))
+                {
+                    return true;
+                }
+
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Web;
+namespace MvcApplication4.Models
+{
+    public interface IAdminExtended
+    {
+        bool LoginChecker(String username,String password);
+    }
+}

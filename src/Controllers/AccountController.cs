@@ -40,7 +40,7 @@ namespace MvcApplication4.Controllers
                 accountrepo.saveCustomer(c);
                 TempData["UserRegistered"] = "User registered sucessfully. Please Login";
                 
-                return RedirectToAction("Signin", "Account");
+                return RedirectToAction("SignIn", "Account");
             }
             else
             {

@@ -1,0 +1,8 @@
+namespace MvcApplication4.Models
+{
+    public class Category
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -85,7 +85,7 @@ namespace Npgsql
             throw new NotSupportedException(tree.CommandTreeKind.ToString());
         }
 
-        static string Quote(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
+        static string Quote(string name) => "\"" + name + "\"";
 
         static string Column(DbExpression property) => Quote(((DbPropertyExpression)property).Property.Name);
 
@@ -109,7 +109,7 @@ namespace Npgsql
             switch (e)
             {
                 case DbScanExpression scan:
-                    return Quote(scan.Target.Schema ?? "public") + "." + Quote(scan.Target.Table ?? scan.Target.Name);
+                    return Quote(scan.Target.Schema) + "." + Quote(scan.Target.Table ?? scan.Target.Name);
                 case DbFilterExpression filter:
                     return "SELECT * FROM " + From(filter.Input) + " WHERE " + Sql(filter.Predicate);
                 case DbProjectExpression project:

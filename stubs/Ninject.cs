@@ -32,15 +32,14 @@ namespace Ninject
         internal void Add(Type service, Func<object> create) => bindings.Add(new KeyValuePair<Type, Func<object>>(service, create));
 
         public IEnumerable<object> GetAll(Type service) =>
-            bindings.Where(b => b.Key == service).Select(b => Track(b.Value())).ToList();
+            bindings.Where(b => b.Key == service).Select(b => b.Value()).ToList();
 
         // An unbound interface or abstract type gives null; a concrete one is built as if bound to itself.
         public object TryGet(Type service)
         {
-            if (service == typeof(IKernel)) return this;
             var found = bindings.LastOrDefault(b => b.Key == service);
-            if (found.Value != null) return Track(found.Value());
-            return service.IsAbstract || service.IsInterface || service.ContainsGenericParameters ? null : Create(service);
+            if (found.Value != null) return found.Value();
+            return service.IsAbstract || service.IsInterface ? null : Create(service);
         }
 
         internal object Create(Type type)

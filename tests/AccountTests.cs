@@ -51,6 +51,7 @@ public class AccountTests
         Assert.Contains("added to your Cart sucessfully", site.Get("Account/AddToCart/" + one));
         site.Get("Account/AddToCart/" + two);
         site.Get("Account/AddToCart/" + three);
+        SignedIn(Site.Unique("eve")).Get("Account/SignIn");
         Assert.Contains("Cart: 3 items, total 35.5", site.Get("Account/MyAccount"));
         var cart = site.Get("Account/delete/" + two);
         Assert.Contains("Cart: 2 items, total 15", cart);

@@ -32,6 +32,17 @@ public class InfoAndAdminTests
         Assert.Equal("", site.Get("Products/AddProducts"));
         Assert.Equal("", site.Get("Products/ViewProducts"));
         Assert.Equal("", site.Get("Admin/AdminHome"));
+        Assert.Equal("", site.Get("Products/ViewHistory"));
+        var admin = Site.Admin();
+        var name = Site.Unique("Phone");
+        var id = admin.AddProduct(name, "Phones", "Nokia", "100");
+        var other = Site.Unique("Other");
+        site.Post("Products/UpdateConfirm/" + id, ("Name", other), ("Cat", "Phones"), ("Bran", "Nokia"), ("Description", "new"), ("Price", "1"));
+        site.Post("Products/SaveProduct", ("Name", other), ("Cat", "Phones"), ("Bran", "Nokia"), ("Description", "new"), ("Price", "1"));
+        site.Post("Products/saveCtegory", ("Name", other));
+        site.Post("Products/saveBrand", ("Name", other));
+        Assert.Contains(name, admin.Get("Products/ViewProducts"));
+        Assert.DoesNotContain(other, admin.Get("Products/ViewProducts") + admin.Get("Products/returnCategories") + admin.Get("Products/returnBrands"));
     }
 
     [Fact]
@@ -44,6 +55,8 @@ public class InfoAndAdminTests
         var image = Regex.Match(index, "<img src=\"([^\"]+)\"[^>]*/>\\s*<a href=\"/Home/DetailProduct/" + id + "\">" + name + "</a> 120");
         Assert.True(image.Success);
         Assert.Equal(new byte[] { 0xFF, 0xD8, 1, 2, 3 }, admin.GetBytes(image.Groups[1].Value));
+        var page = admin.Get("Home/DetailProduct/" + admin.AddProduct(Site.Unique("Phone"), "Phones", "Nokia", "120", image: ".html"));
+        Assert.Equal(System.Net.HttpStatusCode.NotFound, admin.Open("Images/uploads/Img_" + Regex.Match(page, "Img_(\\d+)_0").Groups[1].Value + "_0.html").StatusCode);
     }
 
     [Fact]

@@ -33,13 +33,13 @@ public class Site
     }
 
     // Adds a product through the admin pages and gives its id, read from the product list.
-    public int AddProduct(string name, string category, string brand, string price, string description = "about it")
+    public int AddProduct(string name, string category, string brand, string price, string description = "about it", string image = ".jpg")
     {
         var form = new MultipartFormDataContent
         {
             { new StringContent(name), "Name" }, { new StringContent(category), "Cat" }, { new StringContent(brand), "Bran" },
             { new StringContent(description), "Description" }, { new StringContent(price), "Price" },
-            { new ByteArrayContent(new byte[] { 0xFF, 0xD8, 1, 2, 3 }), "image", name + ".jpg" },
+            { new ByteArrayContent(new byte[] { 0xFF, 0xD8, 1, 2, 3 }), "image", name + image },
         };
         Assert.Contains("Product Added Sucessfully", Post("Products/SaveProduct", form));
         return int.Parse(Regex.Match(Get("Products/ViewProducts"), "DetailProduct/(\\d+)\">" + name + "<").Groups[1].Value);

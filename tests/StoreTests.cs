@@ -36,6 +36,7 @@ public class StoreTests
     {
         var (first, second, _) = TwoProducts();
         var site = new Site();
+        Assert.Equal(System.Net.HttpStatusCode.OK, site.Open(controller + "/Search").StatusCode);
         Lists(site.Post(controller + "/SearchProduct", ("search", first)), first, second);
         Lists(site.Post(controller + "/SearchProduct", ("search", second)), second, first);
         Assert.Contains("action=\"/" + controller + "/SearchPrice\"", site.Post(controller + "/SearchProductByPrice"));

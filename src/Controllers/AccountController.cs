@@ -10,8 +10,8 @@ namespace MvcApplication4.Controllers
 {
     public class AccountController : Controller
     {
-        public static Customer customer = new Customer();
-        public static List<Product> list = new List<Product>();
+        public Customer customer { get { return (Customer)(Session["Customer"] ?? (Session["Customer"] = new Customer())); } }
+        public List<Product> list { get { return (List<Product>)(Session["Cart"] ?? (Session["Cart"] = new List<Product>())); } }
         private IAccountExtended accountrepo;
         
 
@@ -277,9 +277,11 @@ namespace MvcApplication4.Controllers
         public ActionResult Search()
         {
             string search = (string)TempData["Search"];
+            search = search ?? "";
             
             Database1Entities ob = new Database1Entities();
             List<Product> prOb = ob.Products.ToList();
+            ob.Dispose();
 
             
             List<Product> prProduct = new List<Product>();

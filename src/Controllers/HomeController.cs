@@ -77,6 +77,7 @@ namespace MvcApplication4.Controllers
         {
             
             string search = (string)TempData["Search"];
+            search = search ?? "";
             return View(homerepo.searchProduct(search));
             
             

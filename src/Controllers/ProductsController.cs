@@ -27,6 +27,11 @@ namespace MvcApplication4.Controllers
         [HttpPost]
         public ActionResult SaveProduct(FormCollection formCollection)
         {
+            if (Session["AdminName"] == null)
+            {
+                return null;
+            }
+
             Product p = new Product();
 
             p.Name = Request["Name"];
@@ -35,13 +40,17 @@ namespace MvcApplication4.Controllers
 
 
             p.Description = Request["Description"];
-            p.Price = (double)float.Parse(Request["Price"]);
+            p.Price = double.Parse(Request["Price"]);
 
             for (int i = 0; i < Request.Files.Count; i++)
             {
                 int id = productrepo.getId();
                 p.Path = id.ToString();
                 HttpPostedFileBase file = Request.Files[i];
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(System.IO.Path.GetExtension(file.FileName).ToLower()))
+                {
+                    continue;
+                }
                 file.SaveAs(Server.MapPath("~/Images/uploads/Img_" + p.Path + "_" + i + System.IO.Path.GetExtension(file.FileName)));
 
             }
@@ -79,6 +88,11 @@ namespace MvcApplication4.Controllers
         [HttpPost]
         public ActionResult UpdateConfirm(int id)
         {
+            if (Session["AdminName"] == null)
+            {
+                return null;
+            }
+
             
             Product p = productrepo.getProductInfo(id);
             
@@ -88,7 +102,7 @@ namespace MvcApplication4.Controllers
           
            
            p.Description = Request["Description"];
-           p.Price = (double)float.Parse(Request["Price"]);
+           p.Price = double.Parse(Request["Price"]);
 
             productrepo.saveProduct(p);
             return RedirectToAction("ViewProducts");
@@ -117,6 +131,11 @@ namespace MvcApplication4.Controllers
         [HttpPost]
         public ActionResult saveCtegory(Category c)
         {
+            if (Session["AdminName"] == null)
+            {
+                return null;
+            }
+
 
             productrepo.saveCategory(c);
             TempData["message"] = "Category added sucessfully";
@@ -133,6 +152,11 @@ namespace MvcApplication4.Controllers
         [HttpPost]
         public ActionResult saveBrand(Brand b)
         {
+            if (Session["AdminName"] == null)
+            {
+                return null;
+            }
+
 
             productrepo.saveBrand(b);
             TempData["message"] = "Brand added Sucessfully";
@@ -155,6 +179,7 @@ namespace MvcApplication4.Controllers
         {
             Database1Entities d = new Database1Entities();
             List<Category> t = d.Categories.ToList();
+            d.Dispose();
 
             return Json(t, JsonRequestBehavior.AllowGet);
 
@@ -164,6 +189,7 @@ namespace MvcApplication4.Controllers
         {
             Database1Entities d = new Database1Entities();
             List<Brand> t = d.Brands.ToList();
+            d.Dispose();
 
             return Json(t, JsonRequestBehavior.AllowGet);
         }
@@ -174,6 +200,11 @@ namespace MvcApplication4.Controllers
 
         public ActionResult ViewHistory()
         {
+            if (Session["AdminName"] == null)
+            {
+                return null;
+            }
+
             return View(productrepo.returnHistoryList());
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Web;
 
 
@@ -10,7 +11,11 @@ namespace MvcApplication4.Models
         {
             using (Database1Entities ob = new Database1Entities())
             {
-                Admin am = ob.Admins.Find(1);
+                Admin am = ob.Admins.FirstOrDefault(x => x.UserName == username);
+                if (am == null)
+                {
+                    return false;
+                }
                 if (am.UserName.Equals(username) && am.Password.Equals(password))
                 {
                     return true;
